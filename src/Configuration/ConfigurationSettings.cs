@@ -147,6 +147,8 @@ namespace Galtaza.Configuration
 				AppSettings._ConfigFileName = value;
 				UserAppSettings.ConfigurationXML = xmlConfig;
 				UserAppSettings._ConfigFileName = value;
+				AppSettings.XmlRoot = "configuration/appSettings";
+				UserAppSettings.XmlRoot = "configuration/userAppSettings";
 			}
 		}
 		public static string CryptoKey

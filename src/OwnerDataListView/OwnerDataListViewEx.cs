@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Runtime.InteropServices;
 using Galtaza.OwnerDataListView.Win32;
+using ListViewItemStates = Galtaza.OwnerDataListView.Win32.ListViewItemStates;
 
 namespace Galtaza.OwnerDataListView
 {

@@ -66,7 +66,7 @@ namespace Galtaza.TabControl {
 		
 		// Members that are only for internal usage and related to size & visibility
 		protected int m_nRealWidth = -1; // Tab's real width	
-		protected bool m_bSizeChanged = true; // Has size changed since last Update() call
+		protected internal bool m_bSizeChanged = true; // Has size changed since last Update() call
 		protected Region m_oRgn = null; // Tab's paintable region in the tab client (only set when the tab is visible in the control)
 		protected Point[] m_aPoints = null; // Tab's outer corner coordinates
 		protected TabState m_nState = TabState.Invisible; // State of the tab
@@ -1304,8 +1304,8 @@ namespace Galtaza.TabControl {
 		
 		public virtual void Update(int X, int Y, int nHeight, int nMaxWidth, TabState nState)
 		{
-			// Nothing has changed
-			if(m_nX == X && m_nY == Y && m_nHeight == nHeight)
+			// Nothing has changed, and the tab is still laid out
+			if(m_oRgn != null && m_nX == X && m_nY == Y && m_nHeight == nHeight)
 			  return;
 			
 			// Update location
@@ -1503,7 +1503,7 @@ namespace Galtaza.TabControl {
 			m_TxArea.Offset(m_nX * -1, m_nY * -1);		
 		}
 		
-		protected virtual void OnDrawBorders(Graphics g)
+		protected internal virtual void OnDrawBorders(Graphics g)
 		{
 			Pen oPen = new Pen(Color.Black, 1);
 			bool bActive = IsActive;
