@@ -133,11 +133,12 @@ namespace Galtaza.OwnerDataListView
 			}
 			set
 			{
-				// Reorders the channels into COLORREF layout 0x00BBGGRR, so ToArgb can be passed
-				// straight through. For example, R=255, G=0, B=0 gives 0x000000FF.
-				_BkColor = Color.FromArgb(0, value.B, value.G, value.R);
-				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.SETBKCOLOR, new IntPtr(0), new IntPtr(_BkColor.ToArgb()));
-				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.SETTEXTBKCOLOR, new IntPtr(0), new IntPtr(_BkColor.ToArgb()));
+				// The colour is kept as given, so OnCreateControl can apply it again. The list takes
+				// it in COLORREF layout 0x00BBGGRR: for example, R=255, G=0, B=0 gives 0x000000FF.
+				_BkColor = value;
+				IntPtr nColorRef = new IntPtr(Color.FromArgb(0, value.B, value.G, value.R).ToArgb());
+				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.SETBKCOLOR, new IntPtr(0), nColorRef);
+				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.SETTEXTBKCOLOR, new IntPtr(0), nColorRef);
 			}
 		}
 

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using Galtaza.Configuration;
+using Xunit;
+
+// WinForms under mono and the static settings want one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Galtaza.Tests
+{
+	public class Window
+	{
+		public string Title;
+		public int Width;
+	}
+
+	public class ConfigurationTests : IDisposable
+	{
+		private string m_sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
+
+		public void Dispose()
+		{
+			File.Delete(m_sFile);
+		}
+
+		private void Open(string sKey)
+		{
+			ConfigurationSettings.ConfigFileName = m_sFile;
+			ConfigurationSettings.CryptoKey = sKey;
+		}
+
+		[Fact]
+		public void AppSettingsAreEncryptedAndReadBackAfterAReload()
+		{
+			Open("secret");
+			ConfigurationSettings.AppSettings["Owner"] = "alice";
+			ConfigurationSettings.AppSettings["Owner", "role"] = "admin";
+
+			string sText = File.ReadAllText(m_sFile);
+			Assert.DoesNotContain("Owner", sText);
+			Assert.DoesNotContain("alice", sText);
+			Assert.DoesNotContain("admin", sText);
+
+			Open("secret");
+			Assert.Equal("alice", ConfigurationSettings.AppSettings["Owner"]);
+			Assert.Equal("admin", ConfigurationSettings.AppSettings["Owner", "role"]);
+			Assert.Null(ConfigurationSettings.AppSettings["Unknown"]);
+		}
+
+		[Fact]
+		public void UserAppSettingsKeepTheirValuesApart()
+		{
+			Open("secret");
+			ConfigurationSettings.AppSettings["Theme"] = "dark";
+			ConfigurationSettings.UserAppSettings["Theme"] = "light";
+
+			Open("secret");
+			Assert.Equal("dark", ConfigurationSettings.AppSettings["Theme"]);
+			Assert.Equal("light", ConfigurationSettings.UserAppSettings["Theme"]);
+		}
+
+		[Fact]
+		public void SavedObjectLoadsBack()
+		{
+			Open("secret");
+			ConfigurationSettings.AppSettings.SaveObject("Main", new Window { Title = "Galtaza", Width = 640 });
+
+			Open("secret");
+			Window oWindow = (Window)ConfigurationSettings.AppSettings.LoadObject("Main");
+			Assert.Equal("Galtaza", oWindow.Title);
+			Assert.Equal(640, oWindow.Width);
+			Assert.Null(ConfigurationSettings.AppSettings.LoadObject("Missing"));
+		}
+
+		[Fact]
+		public void WithoutAKeyValuesAreStoredAsTheyAre()
+		{
+			Open(null);
+			ConfigurationSettings.AppSettings["Plain"] = "text";
+
+			Assert.Contains("<add key=\"Plain\" value=\"text\" />", File.ReadAllText(m_sFile));
+		}
+
+		[Fact]
+		public void SymmCryptoRoundTripsWithEveryProvider()
+		{
+			SymmCrypto[] aCrypto = { new SymmCrypto(SymmCrypto.SymmProvEnum.DES), new SymmCrypto(SymmCrypto.SymmProvEnum.RC2), new SymmCrypto(SymmCrypto.SymmProvEnum.Rijndael), new SymmCrypto(new RijndaelManaged()) };
+			string[] aKeys = { "8chars!!", "abcdefgh", "sixteen chars ok", "short" };
+
+			for(int i = 0; i < aCrypto.Length; i++)
+			{
+				string sCipher = aCrypto[i].Encrypting("Galtaza settings", aKeys[i]);
+				Assert.NotEqual("Galtaza settings", sCipher);
+				Assert.Equal("Galtaza settings", aCrypto[i].Decrypting(sCipher, aKeys[i]));
+			}
+
+			Assert.Null(aCrypto[0].Encrypting(null, "key"));
+			Assert.Null(aCrypto[0].Decrypting(null, "key"));
+			Assert.Equal("", aCrypto[0].Decrypting("", "key"));
+		}
+	}
+}
