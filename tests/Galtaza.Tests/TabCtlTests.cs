@@ -226,7 +226,7 @@ namespace Galtaza.Tests
 			Assert.Throws<ArgumentException>(() => oOther.ActiveTab = oB);
 
 			m_oCtl.Tabs.Clear();
-			Assert.Equal(0, m_oCtl.Tabs.Count);
+			Assert.Empty(m_oCtl.Tabs);
 			Assert.Null(oD.Parent);
 		}
 
@@ -290,7 +290,7 @@ namespace Galtaza.Tests
 			oEditor.EditValue(oDesigner, oDesigner, m_oCtl.Tabs);
 
 			Assert.IsType<TabsCollectionEditor>(oEditor);
-			Assert.Equal(1, m_oCtl.Tabs.Count);
+			Assert.Single(m_oCtl.Tabs);
 			Assert.Same(m_oCtl, m_oCtl.Tabs[0].Parent);
 		}
 	}
