@@ -38,15 +38,21 @@ namespace Galtaza.Configuration
 			if (mobjCryptoService.LegalKeySizes.Length > 0)
 			{
 				int moreSize = mobjCryptoService.LegalKeySizes[0].MinSize;
-				while (Key.Length * 8 > moreSize)
+				while (Key.Length * 8 > moreSize && moreSize < mobjCryptoService.LegalKeySizes[0].MaxSize)
 				{
 					moreSize += mobjCryptoService.LegalKeySizes[0].SkipSize;
 				}
-				sTemp = Key.PadRight(moreSize / 8, ' ');
+				sTemp = Key.PadRight(moreSize / 8, ' ').Substring(0, moreSize / 8);
 			}
 			else
 				sTemp = Key;
 			return(Encoding.ASCII.GetBytes(sTemp));
+		}
+
+		private byte[] GetLegalIV(string Key)
+		{
+			int size = mobjCryptoService.BlockSize / 8;
+			return(Encoding.ASCII.GetBytes(Key.PadRight(size, ' ').Substring(0, size)));
 		}
 
 		public string Encrypting(string Source, string Key)
@@ -61,7 +67,7 @@ namespace Galtaza.Configuration
 			byte[] bytKey = GetLegalKey(Key);
 
 			mobjCryptoService.Key = bytKey; 
-			mobjCryptoService.IV = bytKey;
+			mobjCryptoService.IV = GetLegalIV(Key);
 			ICryptoTransform encrypto = mobjCryptoService.CreateEncryptor();
 			CryptoStream cs = new CryptoStream(ms, encrypto, CryptoStreamMode.Write);
 			cs.Write(byteIn, 0, byteIn.Length);
@@ -85,7 +91,7 @@ namespace Galtaza.Configuration
 			byte[] bytKey = GetLegalKey(Key);
 
 			mobjCryptoService.Key = bytKey; 
-			mobjCryptoService.IV = bytKey;
+			mobjCryptoService.IV = GetLegalIV(Key);
 
 			ICryptoTransform encrypto = mobjCryptoService.CreateDecryptor();
 			CryptoStream cs = new CryptoStream (ms, encrypto, CryptoStreamMode.Read);    

@@ -51,11 +51,11 @@ namespace Galtaza.Tests
 		[Fact]
 		public void UserAppSettingsKeepTheirValuesApart()
 		{
-			Open("secret");
+			Open("my settings passphrase");
 			ConfigurationSettings.AppSettings["Theme"] = "dark";
 			ConfigurationSettings.UserAppSettings["Theme"] = "light";
 
-			Open("secret");
+			Open("my settings passphrase");
 			Assert.Equal("dark", ConfigurationSettings.AppSettings["Theme"]);
 			Assert.Equal("light", ConfigurationSettings.UserAppSettings["Theme"]);
 		}
@@ -85,8 +85,10 @@ namespace Galtaza.Tests
 		[Fact]
 		public void SymmCryptoRoundTripsWithEveryProvider()
 		{
-			SymmCrypto[] aCrypto = { new SymmCrypto(SymmCrypto.SymmProvEnum.DES), new SymmCrypto(SymmCrypto.SymmProvEnum.RC2), new SymmCrypto(SymmCrypto.SymmProvEnum.Rijndael), new SymmCrypto(new RijndaelManaged()) };
-			string[] aKeys = { "8chars!!", "abcdefgh", "sixteen chars ok", "short" };
+			SymmCrypto[] aCrypto = { new SymmCrypto(SymmCrypto.SymmProvEnum.DES), new SymmCrypto(SymmCrypto.SymmProvEnum.RC2), new SymmCrypto(SymmCrypto.SymmProvEnum.Rijndael), new SymmCrypto(new RijndaelManaged()),
+				// keys longer or shorter than the key size and the block
+				new SymmCrypto(SymmCrypto.SymmProvEnum.DES), new SymmCrypto(SymmCrypto.SymmProvEnum.RC2), new SymmCrypto(SymmCrypto.SymmProvEnum.Rijndael), new SymmCrypto(new TripleDESCryptoServiceProvider()) };
+			string[] aKeys = { "8chars!!", "abcdefgh", "sixteen chars ok", "short", "ninechars", "rc2", "a twenty-four char key!!", "triple des key!!" };
 
 			for(int i = 0; i < aCrypto.Length; i++)
 			{
@@ -94,6 +96,12 @@ namespace Galtaza.Tests
 				Assert.NotEqual("Galtaza settings", sCipher);
 				Assert.Equal("Galtaza settings", aCrypto[i].Decrypting(sCipher, aKeys[i]));
 			}
+
+			// a key that fits the block is still its own IV, so older files read
+			byte[] aKey = System.Text.Encoding.ASCII.GetBytes("8chars!!");
+			byte[] aIn = System.Text.Encoding.Unicode.GetBytes("Galtaza settings");
+			byte[] aOld = new DESCryptoServiceProvider().CreateEncryptor(aKey, aKey).TransformFinalBlock(aIn, 0, aIn.Length);
+			Assert.Equal(Convert.ToBase64String(aOld), aCrypto[0].Encrypting("Galtaza settings", "8chars!!"));
 
 			Assert.Null(aCrypto[0].Encrypting(null, "key"));
 			Assert.Null(aCrypto[0].Decrypting(null, "key"));
