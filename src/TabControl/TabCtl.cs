@@ -177,7 +177,7 @@ namespace Galtaza.TabControl {
 
 		private void SizesChanged()
 		{
-			// The images change the size of every tab
+			// The images and the font change the size of every tab
 			foreach(Tab oTab in m_oTabs)
 				oTab.m_bSizeChanged = true;
 
@@ -234,6 +234,12 @@ namespace Galtaza.TabControl {
 		{
 			UpdateLayout();
 			base.OnResize(e);
+		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			SizesChanged();
+			base.OnFontChanged(e);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

@@ -172,6 +172,32 @@ namespace Galtaza.Tests
 		}
 
 		[Fact]
+		public void NewFontResizesTheTabs()
+		{
+			Tab oMail = m_oCtl.Tabs.Append();
+			oMail.Text = "Mail";
+			Tab oCalendar = m_oCtl.Tabs.Append();
+			oCalendar.Text = "Calendar";
+			int nHeight = oMail.Height, nWidth = oMail.RealWidth;
+
+			Font oFont = new Font(FontFamily.GenericSansSerif, 20f);
+			m_oCtl.Font = oFont;
+			Assert.True(oMail.Height > nHeight);
+			Assert.True(oMail.RealWidth > nWidth);
+			Assert.Equal(oMail.RealWidth, oCalendar.X);
+
+			// the same as a control that had the font from the start
+			TabCtl oOther = new TabCtl();
+			oOther.Size = m_oCtl.Size;
+			oOther.Font = oFont;
+			m_oForm.Controls.Add(oOther);
+			Tab oOtherMail = oOther.Tabs.Append();
+			oOtherMail.Text = "Mail";
+			Assert.Equal(oOtherMail.Height, oMail.Height);
+			Assert.Equal(oOtherMail.RealWidth, oMail.RealWidth);
+		}
+
+		[Fact]
 		public void ScrollButtonsBringTheLaterTabsIn()
 		{
 			m_oCtl.Width = 150;
