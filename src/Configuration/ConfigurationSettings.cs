@@ -21,7 +21,7 @@ namespace Galtaza.Configuration
 				if(RootElementNode == null)
 				{
 					RootElementNode = (XmlElement)ConfigurationXML.SelectSingleNode("/configuration");
-					string sSurplus = XmlRoot.Substring(XmlRoot.IndexOf('/') + 1);
+					string sSurplus = XmlRoot.Substring(XmlRoot.IndexOf('/', 1) + 1);
 					do
 					{
 						int startIndex = sSurplus.IndexOf('/');
@@ -53,7 +53,7 @@ namespace Galtaza.Configuration
 			Type type = loadAssembly.GetType(element.GetAttribute("type"));
 			XmlSerializer xmlS= new XmlSerializer(type);
 			MemoryStream stream=new MemoryStream();
-			StreamWriter sw=new StreamWriter(stream,System.Text.Encoding.Default);
+			StreamWriter sw=new StreamWriter(stream,System.Text.Encoding.UTF8);
 			sw.Write(oSymmCrypto.Decrypting(element.InnerText, CryptoKey));
 			sw.Flush();
 			stream.Seek(0,System.IO.SeekOrigin.Begin);
@@ -139,7 +139,7 @@ namespace Galtaza.Configuration
 				{
 					xmlConfig.Load (value);
 				}
-				catch
+				catch (FileNotFoundException)
 				{
 					xmlConfig.LoadXml ("<configuration><appSettings/></configuration>");
 				}

@@ -64,11 +64,11 @@ namespace Galtaza.Tests
 		public void SavedObjectLoadsBack()
 		{
 			Open("secret");
-			ConfigurationSettings.AppSettings.SaveObject("Main", new Window { Title = "Galtaza", Width = 640 });
+			ConfigurationSettings.AppSettings.SaveObject("Main", new Window { Title = "Galtaza café", Width = 640 });
 
 			Open("secret");
 			Window oWindow = (Window)ConfigurationSettings.AppSettings.LoadObject("Main");
-			Assert.Equal("Galtaza", oWindow.Title);
+			Assert.Equal("Galtaza café", oWindow.Title);
 			Assert.Equal(640, oWindow.Width);
 			Assert.Null(ConfigurationSettings.AppSettings.LoadObject("Missing"));
 		}
