@@ -836,6 +836,7 @@ namespace Galtaza.TabControl {
 				default:
 					throw new ArgumentException("Invalid tab border");
 			}
+			PropertyChange("BorderColor", false);
 		}
 
 		public virtual Color BorderColor(TabBorders nBorder)
@@ -871,7 +872,6 @@ namespace Galtaza.TabControl {
 				default:								
 					throw new ArgumentException("Invalid tab border");
 			}
-			PropertyChange("BorderColor", false);
 			return nColor;
 		}
 		
@@ -909,6 +909,7 @@ namespace Galtaza.TabControl {
 				default:
 					throw new ArgumentException("Invalid tab border");
 			}
+			PropertyChange("ActiveBorderColor", false);
 		}
 
 		public virtual Color ActiveBorderColor(TabBorders nBorder)
@@ -944,7 +945,6 @@ namespace Galtaza.TabControl {
 				default:								
 					throw new ArgumentException("Invalid tab border");
 			}
-			PropertyChange("ActiveBorderColor", false);
 			return nColor;
 		}
 		#endregion
@@ -1224,7 +1224,7 @@ namespace Galtaza.TabControl {
 					case ContentAlignment.TopRight:
 					case ContentAlignment.MiddleRight:
 					case ContentAlignment.BottomRight:
-						m_ImgArea.X = m_nWidth - m_nBorderSpace - nImageW - (m_bOverlaySlope ? 0 : (m_nSlope < 0 ? m_nSlope * -1 : m_nSlope) + 2); 
+						m_ImgArea.X = m_nRealWidth - m_nBorderSpace - nImageW - (m_bOverlaySlope ? 0 : (m_nSlope < 0 ? m_nSlope * -1 : m_nSlope) + 2); 
 						break;
 				}
 				m_ImgArea.Width = nImageW; 
@@ -1277,7 +1277,7 @@ namespace Galtaza.TabControl {
 					case ContentAlignment.TopRight:
 					case ContentAlignment.MiddleRight:
 					case ContentAlignment.BottomRight:
-						m_TxArea.X = (m_bOverlaySlope ? 0 : (m_nSlope < 0 ? m_nSlope * -1 : m_nSlope)) + m_nBorderSpace; 
+						m_TxArea.X = (m_bOverlaySlope ? 0 : (m_nSlope < 0 ? m_nSlope * -1 : m_nSlope) + 2) + m_nBorderSpace; 
 						m_TxArea.Width = m_nRealWidth - (m_bOverlaySlope ? 0 : ((m_nSlope < 0 ? m_nSlope * -1 : m_nSlope) + 2) * 2) - m_nBorderSpace * 2 - nImageW - m_nImgSpace;
 						m_TxArea.Y = 0; 
 						m_TxArea.Height = m_nHeight; 
@@ -1305,7 +1305,7 @@ namespace Galtaza.TabControl {
 		public virtual void Update(int X, int Y, int nHeight, int nMaxWidth, TabState nState)
 		{
 			// Nothing has changed, and the tab is still laid out
-			if(m_oRgn != null && m_nX == X && m_nY == Y && m_nHeight == nHeight)
+			if(m_oRgn != null && !m_bSizeChanged && m_nState == nState && m_nMaxWidth == nMaxWidth && m_nX == X && m_nY == Y && m_nHeight == nHeight)
 			  return;
 			
 			// Update location
@@ -1341,7 +1341,8 @@ namespace Galtaza.TabControl {
 			// The stroke types are one start point followed by three line points, so the four
 			// corners make one closed polygon. The order is TopLeft, TopRight, BottomRight,
 			// BottomLeft, as built in UpdateCoordinates.
-			m_oRgn = new Region( new GraphicsPath(m_aPoints, nStrokes) );
+			using(GraphicsPath oPath = new GraphicsPath(m_aPoints, nStrokes))
+				m_oRgn = new Region(oPath);
 			m_aPoints[1].Offset(1, 0);
 			m_aPoints[2].Offset(2, 0);
 			
@@ -1479,7 +1480,8 @@ namespace Galtaza.TabControl {
 		{
 			// Active wins over hot for the background.
 			Color nBackColor = IsActive ? m_ActiveBackColor : IsHot ? m_HotBackColor : m_BackColor;
-			g.FillRegion(new SolidBrush(nBackColor), m_oRgn);
+			using(SolidBrush oBrush = new SolidBrush(nBackColor))
+				g.FillRegion(oBrush, m_oRgn);
 		}
 		
 		protected virtual void OnDrawText(Graphics g)
@@ -1498,7 +1500,8 @@ namespace Galtaza.TabControl {
 			// Offset text area to the right location on the tab
 			m_TxArea.Offset(m_nX, m_nY);
 			// Draw the text
-			g.DrawString(m_sText, nFont, new SolidBrush(nTextColor), m_TxArea, m_TextFormat);
+			using(SolidBrush oBrush = new SolidBrush(nTextColor))
+				g.DrawString(m_sText, nFont, oBrush, m_TxArea, m_TextFormat);
 			// Revert
 			m_TxArea.Offset(m_nX * -1, m_nY * -1);		
 		}

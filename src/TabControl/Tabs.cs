@@ -356,8 +356,31 @@ namespace Galtaza.TabControl
     /// </summary>
     public class TabsCollectionEditor : CollectionEditor
     {
+        private Tabs m_oTabs = null; // The edited collection
+        private Tab[] m_aTabs = null; // Its tabs when the dialog opened
+
         public TabsCollectionEditor(Type type) : base(type)
         {
+        }
+
+
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            m_oTabs = value as Tabs;
+            m_aTabs = m_oTabs == null ? null : m_oTabs.All;
+            return base.EditValue(context, provider, value);
+        }
+
+
+        /// <summary>
+        /// A cancelled edit takes the tabs it added back out of the control.
+        /// </summary>
+        protected override void CancelChanges()
+        {
+            if (null != m_oTabs)
+                m_oTabs.All = m_aTabs;
+
+            base.CancelChanges();
         }
 
 
@@ -375,7 +398,7 @@ namespace Galtaza.TabControl
             object o = base.CreateInstance(itemType);
 
             // The new tab is added to the control straight away, so it gets its parent, index and
-            // style while the designer is still open.
+            // style while the designer is still open; CancelChanges takes it out again.
             if (o is Tab && null != Context && null != Context.Instance)
                 ((TabCtl)Context.Instance).Tabs.Add((Tab)o);
 

@@ -154,7 +154,9 @@ namespace Galtaza.Tests
 		{
 			ImageList oImages = new ImageList();
 			oImages.ImageSize = new Size(16, 16);
-			oImages.Images.Add(new Bitmap(16, 16));
+			Bitmap oRed = new Bitmap(16, 16);
+			Graphics.FromImage(oRed).Clear(Color.Red);
+			oImages.Images.Add(oRed);
 			Tab oTab = m_oCtl.Tabs.Append();
 			Tab oHot = m_oCtl.Tabs.Append();
 			int nWidth = oTab.RealWidth;
@@ -169,6 +171,15 @@ namespace Galtaza.Tests
 			oHot.HotImageIndex = 0;
 			Assert.Equal(nWidth, oTab.RealWidth);
 			Assert.Equal(nWidth + 16, oHot.RealWidth);
+
+			// a right image lies inside a tab held narrower than its least width
+			m_oCtl.ImageList = oImages;
+			oTab.AutoWidth = false;
+			oTab.Width = 10;
+			oTab.ImageAlign = ContentAlignment.MiddleRight;
+			Bitmap oBmp = new Bitmap(m_oCtl.Width, m_oCtl.Height);
+			m_oCtl.DrawToBitmap(oBmp, new Rectangle(0, 0, oBmp.Width, oBmp.Height));
+			Assert.Equal(Color.Red.ToArgb(), oBmp.GetPixel(oTab.RealWidth - 13, oTab.Height / 2).ToArgb());
 		}
 
 		[Fact]
@@ -271,6 +282,10 @@ namespace Galtaza.Tests
 			Assert.True(oA.RealWidth > nWidth + 20);
 			Assert.Equal(oA.RealWidth, oC.X);
 			Assert.True(oA.HitTest(nWidth + 10, oA.Height / 2));
+
+			// laid out again in place, the tab takes the new state
+			oA.Update(oA.X, oA.Y, oA.Height, -1, TabState.Hot);
+			Assert.True(oA.IsHot);
 		}
 
 		/// <summary>
