@@ -133,10 +133,10 @@ namespace Galtaza.Outlookbar
 			{
 				return iconView;
 			}
-			// Only stores the value and does not raise IconViewChanged.
 			set
 			{
 				iconView = value;
+				FireIconViewChanged();
 			}
 		}
 	}

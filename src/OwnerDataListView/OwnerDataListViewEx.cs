@@ -273,7 +273,8 @@ namespace Galtaza.OwnerDataListView
 			Rectangle rcMe = new Rectangle(dis.rcItem.left, dis.rcItem.top, dis.rcItem.right - dis.rcItem.left, (int)g.VisibleClipBounds.Width);
 
 			// Get the height of the font for the text output, and set the height of rectangle for drawing
-			rcMe.Height = (int)g.MeasureString("gG", Font.FromHdc(dis.hDC)).Height;
+			using (Font oFont = Font.FromHdc(dis.hDC))
+				rcMe.Height = (int)g.MeasureString("gG", oFont).Height;
 
 			string[] Texts;
 			Int32 iImg;
@@ -320,6 +321,7 @@ namespace Galtaza.OwnerDataListView
 				// Texts must hold at least one string per added column.
 				g.DrawString(Texts[i], this.Font, fgBrush, subc, (StringFormat)_StringFormats[i]);
 			}
+			g.Dispose();
 		}
 
 		/// <summary>
