@@ -65,7 +65,7 @@ namespace Galtaza.TabControl
             // to a control, and in that case nothing has been added yet.
             SetTabParent(oItem);
             // Set to the current Count, which is exactly the slot ArrayList.Add will use. For
-            // example, with 3 tabs the new one gets 2... rather, the new one gets index 3.
+            // example, with 3 tabs the new one gets index 3.
             oItem.m_nIndex = m_List.Count;
 
             int nIndex = m_List.Add(oItem);
@@ -173,7 +173,7 @@ namespace Galtaza.TabControl
             if (nIndex < 0 || nIndex >= m_List.Count)
                 throw new Exception("Invalid tab index.");
 
-            Tab oTab = ((Tab)m_List[nIndex]);
+            Tab oTab = (Tab)m_List[nIndex];
             m_List.RemoveAt(nIndex);
             oTab.m_nIndex = -1;
             oTab.m_oParent = null;
@@ -201,7 +201,7 @@ namespace Galtaza.TabControl
 
             // m_oParent can be null when Clear runs from the finalizer. In that case no change
             // notification is sent.
-            if (default(Control) != m_oParent)
+            if (null != m_oParent)
                 m_oParent.TabsChanged();
         }
 
