@@ -74,7 +74,7 @@ namespace Galtaza.Configuration
 			element.SetAttribute("type", o.GetType().ToString());
 			element.SetAttribute("assembly", o.GetType().Assembly.FullName);
 			element.InnerText = oSymmCrypto.Encrypting(sr.ReadToEnd().Trim(),CryptoKey);
-			XmlNode oNode = (XmlNode)RootElementNode.SelectSingleNode(key);
+			XmlNode oNode = RootElementNode.SelectSingleNode(key);
 			if(oNode != null)
 				RootElementNode.RemoveChild(oNode);
 			RootElementNode.AppendChild(element);

@@ -299,7 +299,7 @@ namespace Galtaza.OwnerDataListView
 			}
 			g.FillRectangle(bkBrush, rcMe);
 
-			IntPtr pWidth = (IntPtr)NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.GETCOLUMNWIDTH, new IntPtr(0), new IntPtr(0));
+			IntPtr pWidth = NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.GETCOLUMNWIDTH, new IntPtr(0), new IntPtr(0));
 			int Width = pWidth.ToInt32();
 
 			rcMe.Width = Width - rcMe.X - 2;
@@ -312,11 +312,11 @@ namespace Galtaza.OwnerDataListView
 			RectangleF subc = new RectangleF(2, rcMe.Top, 0, rcMe.Height);
 			for (Int32 i = 1; i < _ColumnCount; i++)
 			{
-				pWidth = (IntPtr)NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.GETCOLUMNWIDTH, new IntPtr(i - 1), new IntPtr(0));
+				pWidth = NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.GETCOLUMNWIDTH, new IntPtr(i - 1), new IntPtr(0));
 				subc.X += pWidth.ToInt32();
 
-				pWidth = (IntPtr)NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.GETCOLUMNWIDTH, new IntPtr(i), new IntPtr(0));
-				subc.Width = (float)(pWidth.ToInt32() - 4);
+				pWidth = NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.GETCOLUMNWIDTH, new IntPtr(i), new IntPtr(0));
+				subc.Width = pWidth.ToInt32() - 4;
 
 				// Texts must hold at least one string per added column.
 				g.DrawString(Texts[i], this.Font, fgBrush, subc, (StringFormat)_StringFormats[i]);
@@ -356,8 +356,7 @@ namespace Galtaza.OwnerDataListView
 
 		private void OnKeyDown(LVKEYDOWN lvkd)
 		{
-			Keys kye = (Keys)lvkd.wVKey;
-			this.OnKeyDown(new KeyEventArgs(kye));
+			this.OnKeyDown(new KeyEventArgs((Keys)lvkd.wVKey));
 		}
 
 		protected virtual void OnColumnClick()
@@ -411,7 +410,7 @@ namespace Galtaza.OwnerDataListView
 				lvi.stateMask = (uint)(ListViewItemStates.SELECTED | ListViewItemStates.FOCUSED);
 				lvi.state = value != -1 ? lvi.stateMask : 0;
 				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.SETITEMSTATE, new IntPtr(value), ref lvi);
-				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.ENSUREVISIBLE, new IntPtr((int)Math.Max(value, 0)), new IntPtr(0));
+				NativeMethods.SendMessage(this.NativeListView.Handle, (uint)LVM.ENSUREVISIBLE, new IntPtr(Math.Max(value, 0)), new IntPtr(0));
 				_SelectedItem = value;
 				// Raised on every set, even when the index is unchanged.
 				this.OnSelectedIndexChanged();

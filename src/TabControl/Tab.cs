@@ -1089,7 +1089,7 @@ namespace Galtaza.TabControl {
 			if(m_oRgn == null)
 				return false;
 			
-			return m_oRgn.IsVisible((float)X, (float)Y);
+			return m_oRgn.IsVisible(X, Y);
 		}
 		
 		public virtual bool HitTest(Point pos)
